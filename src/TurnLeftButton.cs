@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Uses pointer-down so the turn fires on touch, not on release.
+/// </summary>
+public class TurnLeftButton : MonoBehaviour, IPointerDownHandler {
+
+    private HudController _hudController;
+
+	// Use this for initialization
+	void Start () {
+        // Requires a HudController on this object or a parent.
+        _hudController = GetComponentInParent<HudController>();
+	}
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        _hudController.OnTurnLeft();
+    }
+}
