@@ -21,6 +21,8 @@ public class StoreController : MonoBehaviour
 
     private void Start()
     {
+        EventManager.Instance.SendShopAccessedEvent();
+
         UpdatePrices();
 
         _toasterText = ToasterAnimator.GetComponentInChildren<Text>();

@@ -29,7 +29,7 @@ namespace Project.Core
                 throw new Exception("Merging data of different levels is not supported.");
             }
 
-            if (savedProgress.BestClearingTimeInSeconds != null && savedProgress.BestClearingTimeInSeconds < result.BestClearingTimeInSeconds)
+            if (savedProgress.BestClearingTimeInSeconds != null && (result.BestClearingTimeInSeconds == null || savedProgress.BestClearingTimeInSeconds < result.BestClearingTimeInSeconds))
             {
                 result.BestClearingTimeInSeconds = savedProgress.BestClearingTimeInSeconds;
             }
@@ -39,7 +39,7 @@ namespace Project.Core
                 result.Attempts = savedProgress.Attempts;
             }
 
-            if (savedProgress.FirstClearedDate < result.FirstClearedDate)
+            if (result.FirstClearedDate == null || savedProgress.FirstClearedDate < result.FirstClearedDate)
             {
                 result.FirstClearedDate = savedProgress.FirstClearedDate;
             }
