@@ -32,13 +32,19 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The version that the game's build file gives its script assembly.</summary>
+        private static string _version;
+
+        /// <summary>The version that the game's build file gives its script assembly, read once.</summary>
         public static string version
         {
             get
             {
-                var game = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "Assembly-CSharp");
-                return game.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion.Split('+')[0];
+                if (_version == null)
+                {
+                    var game = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "Assembly-CSharp");
+                    _version = game.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion.Split('+')[0];
+                }
+                return _version;
             }
         }
 

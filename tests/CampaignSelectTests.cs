@@ -57,16 +57,16 @@ public class CampaignSelectTests
     {
         TestGame.Open();
         TestGame.Load(GameConstants.CampaignSelectSceneName);
-        Assert.Equal("50", Find<EnergyController>("Tickets").GetComponentInChildren<Text>().text);
+        Assert.Equal("50", Find<Text>("Amount").text);
         Assert.False(Find<Image>("TicketsLow").enabled);
 
         EnergyManager.Instance.Consume(40);
         TestGame.Load(GameConstants.CampaignSelectSceneName);
-        Assert.Equal("10", Find<EnergyController>("Tickets").GetComponentInChildren<Text>().text);
+        Assert.Equal("10", Find<Text>("Amount").text);
         Assert.True(Find<Image>("TicketsLow").enabled);
 
         EnergyManager.Instance.UnlockInfiniteEnergy();
         EngineHost.RunFrames(1);
-        Assert.Equal("∞", Find<EnergyController>("Tickets").GetComponentInChildren<Text>().text);
+        Assert.Equal("∞", Find<Text>("Amount").text);
     }
 }
