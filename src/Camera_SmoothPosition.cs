@@ -26,10 +26,10 @@ public class Camera_SmoothPosition : MonoBehaviour {
 		{
 	        yield return 0;
 	        // Duration 2 at timeScale 1 takes about 2 seconds.
-	        t += Time.deltaTime * (Time.timeScale/_duration);
-	        // Vector2 ends set camera z to 0; SmoothStep clamps t, so overshoot lands exactly on
-	        // target.
-	        transform.position = Vector3.Lerp(_startPostion, _targetPostion - CameraOffset, Mathf.SmoothStep(0.0f, 1.0f, t));
+	        t += Time.deltaTime / _duration;
+	        // Only x and y move, the camera keeps its z; SmoothStep clamps t, so overshoot lands
+	        // exactly on target.
+	        transform.position = Vector3.Lerp(_startPostion, _targetPostion - CameraOffset, Mathf.SmoothStep(0.0f, 1.0f, t)) + new Vector3(0, 0, transform.position.z);
 		}
 
 		if (_callback != null)

@@ -32,7 +32,7 @@ public class Camera_SmoothZoom : MonoBehaviour {
 		while (t < 1.0f) 
 		{
 	        yield return 0;
-	        t += Time.deltaTime * (Time.timeScale/_duration);
+	        t += Time.deltaTime / _duration;
 	        Camera.main.orthographicSize = Mathf.Lerp(_startZoom, _targetZoom, Mathf.SmoothStep(0.0f, 1.0f, t));
 		}
 	}

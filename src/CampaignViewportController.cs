@@ -103,9 +103,9 @@ public class CampaignViewportController : MonoBehaviour {
         Canvas.ForceUpdateCanvases();
 
         CampaignLevelIcon[] campaignLevelIcons = _scrollRect.GetComponentsInChildren<CampaignLevelIcon>();
-        // Each level takes an equal 1/count share of the scroll range; with 10 icons, level 5
-        // scrolls to 0.4. Clamp keeps values from foreign-world ids inside 0..1.
-        _scrollRect.horizontalNormalizedPosition = Mathf.Clamp01((1f / (campaignLevelIcons.Length)) * (lastPlayedLvl - 1));
+        // Levels spread evenly over the scroll range, the first at 0 and the last at 1; with 10
+        // icons, level 5 scrolls to 4/9. Clamp keeps values from foreign-world ids inside 0..1.
+        _scrollRect.horizontalNormalizedPosition = Mathf.Clamp01((1f / Mathf.Max(1, campaignLevelIcons.Length - 1)) * (lastPlayedLvl - 1));
     }
 
     // if no level has been played yet, set the first level as the last one played

@@ -18,7 +18,7 @@ public class CanvasFade : Singleton<CanvasFade>
         {
             elapsedTime = Time.time - startTime;
 
-            var percentage = 1/(duration/elapsedTime);
+            var percentage = Mathf.Abs(endAlpha - startAlpha)/(duration/elapsedTime);
 
             if (startAlpha > endAlpha)
             {

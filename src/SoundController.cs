@@ -37,7 +37,7 @@ public static class SoundController
 
     public static IEnumerator FadeIn(AudioSource audioSource, float FadeTime)
     {
-        var startVolume = 0.2f;
+        var startVolume = 1.0f;
         
         audioSource.volume = 0;
         audioSource.Play();
@@ -69,7 +69,7 @@ public static class SoundController
 
         while (audioSource.volume < endVolume)
         {
-            audioSource.volume += startVolume*Time.deltaTime/fadeTime;
+            audioSource.volume += (endVolume - startVolume)*Time.deltaTime/fadeTime;
 
             yield return null;
         }

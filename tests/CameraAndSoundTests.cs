@@ -39,7 +39,7 @@ public class CameraAndSoundTests
         mover.GoToWorldPosition(new Vector2(10, 5), 1f, done => arrived = done);
         EngineHost.RunSeconds(1.2f);
         Assert.True(arrived);
-        Assert.Equal((9f, 3f), (camera.transform.position.x, camera.transform.position.y));
+        Assert.Equal(new Vector3(9, 3, -10), camera.transform.position);
 
         var zoom = camera.GetComponent<Camera_SmoothZoom>();
         zoom.ChangeZoom(2, 0.5f);

@@ -1,5 +1,6 @@
 using System.Linq;
 using Project.Constants;
+using Project.Core;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -20,6 +21,10 @@ public class CampaignSelectTests
         TestGame.Clear(1001);
         TestGame.Load(GameConstants.CampaignSelectSceneName);
         Assert.Equal(new[] { true, true, false }, Object.FindObjectsOfType<CampaignLevelIcon>().Select(i => i.GetComponent<Button>().interactable));
+        Assert.False(CampaignManager.Instance.IsLevelUnlocked(2001));
+        TestGame.Clear(1002);
+        TestGame.Clear(1003);
+        Assert.True(CampaignManager.Instance.IsLevelUnlocked(2001));
     }
 
     [Fact]
@@ -31,7 +36,7 @@ public class CampaignSelectTests
         TestGame.Load(GameConstants.CampaignSelectSceneName);
         Assert.Equal("selected", LevelButton("02").GetComponent<Image>().sprite.name);
         Assert.Null(LevelButton("01").GetComponent<Image>().sprite);
-        Assert.Equal(1f / 3, Find<ScrollRect>("Levels").horizontalNormalizedPosition, 3);
+        Assert.Equal(0.5f, Find<ScrollRect>("Levels").horizontalNormalizedPosition, 3);
 
         Tap(LevelButton("01"));
         Assert.Equal(Scenes.Tutorial, SceneManager.GetActiveScene().name);

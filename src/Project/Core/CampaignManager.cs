@@ -59,7 +59,7 @@ namespace Project.Core
             {
                 var sceneName = Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(i));
 
-                if (sceneName.StartsWith("10 - Campaign " + lvlWorldNumber))
+                if (sceneName.StartsWith("10 - Campaign " + lvlWorldNumber + "-"))
                 {
                     lvlsInWorld.Add(sceneName);
                 }

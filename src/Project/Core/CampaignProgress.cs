@@ -137,6 +137,12 @@ namespace Project.Core
             }
             var previousLevelId = levelId - 1 >= 1001 ? levelId - 1 : 1001;
 
+            // The first level of a later world follows the last level of the world before it.
+            if (levelId % 1000 == 1)
+            {
+                previousLevelId = CampaignManager.GetLevelId(levelId / 1000 - 1, CampaignManager.Instance.GetLevelsInWorld(levelId / 1000 - 1).Count);
+            }
+
             int index;
 
             var previousLevelData = GetLevelData(campaignData, previousLevelId, out index);
