@@ -57,9 +57,9 @@ public class CampaignViewportController : MonoBehaviour {
         lvlButtonPrefab.name = "lvl " + lvlWorldNumber.ToString() + " - " + lvlNumber.ToString();
 
         // instantiate the prefab on the current gameobject
-        GameObject levelButton = (GameObject)Instantiate(lvlButtonPrefab, new Vector3(0, 0, 0),
-                                                                          Quaternion.identity,
-                                                                          gameObject.transform);
+        GameObject levelButton = Instantiate(lvlButtonPrefab, new Vector3(0, 0, 0),
+                                                              Quaternion.identity,
+                                                              gameObject.transform);
 
         // adjust the positioning of the button
         RectTransform rectTransform = levelButton.GetComponent<RectTransform>();

@@ -14,9 +14,7 @@ namespace Project.Core
 
         public CampaignLevelData MergeWith(CampaignLevelData lastRun, CampaignLevelData savedProgress)
         {
-            var result = new CampaignLevelData();
-
-            result = lastRun;
+            var result = lastRun;
 
             if (savedProgress == null)
             {

@@ -57,9 +57,7 @@ namespace Project.Core
 
                 using (var file = File.Open(filePaths[0], FileMode.Open))
                 {
-                    var campaignData = (CampaignData) bf.Deserialize(file);
-
-                    return campaignData;
+                    return (CampaignData) bf.Deserialize(file);
                 }
             }
             return null;
