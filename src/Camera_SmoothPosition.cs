@@ -3,8 +3,8 @@ using System.Collections;
 
 public class Camera_SmoothPosition : MonoBehaviour {
 
-	private Vector2 _startPostion;
-	private Vector2 _targetPostion;
+	private Vector2 _startPosition;
+	private Vector2 _targetPosition;
 	private float _duration;
 	private System.Action<bool> _callback;
 	public Vector2 CameraOffset;
@@ -12,8 +12,8 @@ public class Camera_SmoothPosition : MonoBehaviour {
 	public void GoToWorldPosition(Vector2 target, float duration, System.Action<bool> callback)
 	{
 		_duration = duration;
-		_startPostion = this.transform.position;
-		_targetPostion = target;
+		_startPosition = this.transform.position;
+		_targetPosition = target;
 		_callback = callback;
 		StartCoroutine(Transition());
 	}
@@ -29,7 +29,7 @@ public class Camera_SmoothPosition : MonoBehaviour {
 	        t += Time.deltaTime / _duration;
 	        // Only x and y move, the camera keeps its z; SmoothStep clamps t, so overshoot lands
 	        // exactly on target.
-	        transform.position = Vector3.Lerp(_startPostion, _targetPostion - CameraOffset, Mathf.SmoothStep(0.0f, 1.0f, t)) + new Vector3(0, 0, transform.position.z);
+	        transform.position = Vector3.Lerp(_startPosition, _targetPosition - CameraOffset, Mathf.SmoothStep(0.0f, 1.0f, t)) + new Vector3(0, 0, transform.position.z);
 		}
 
 		if (_callback != null)

@@ -55,7 +55,7 @@ public class HudController : MonoBehaviour {
         timerText.text = time.ToString();
     }
 
-    public void UpdateStopsCompetedText(int stopsCompleted)
+    public void UpdateStopsCompletedText(int stopsCompleted)
     {
         stopsCompletedText.text = stopsCompleted.ToString();
     }

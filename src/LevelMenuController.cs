@@ -127,7 +127,7 @@ public class LevelMenuController : MonoBehaviour {
 
     public void UpdateStopsCompleted(int stopsCompleted)
     {
-        _hudController.UpdateStopsCompetedText(stopsCompleted);
+        _hudController.UpdateStopsCompletedText(stopsCompleted);
     }
 
     private void ResetCanvases()

@@ -9,23 +9,23 @@ using UnityEngine.UI;
 public class SquareButton : MonoBehaviour {
 
     private RectTransform _rectTransform;
-    private Vector2 _origPostion;
+    private Vector2 _origPosition;
 
     // Use this for initialization
     void Start () {
         _rectTransform = GetComponent<RectTransform>();
-        _origPostion = _rectTransform.anchoredPosition;
+        _origPosition = _rectTransform.anchoredPosition;
     }
 
     public void MoveDown()
     {
         // Always offset from the start position, so repeated presses do not drift.
-        StartCoroutine(Move(_origPostion + new Vector2(0, -5), 0.3f));
+        StartCoroutine(Move(_origPosition + new Vector2(0, -5), 0.3f));
     }
 
     public void Reset()
     {
-        StartCoroutine(Move(_origPostion, 0.5f));
+        StartCoroutine(Move(_origPosition, 0.5f));
     }
 
     IEnumerator Move(Vector2 target, float timeToReachTarget)
