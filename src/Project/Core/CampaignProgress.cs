@@ -138,7 +138,8 @@ namespace Project.Core
             // The first level of a later world follows the last level of the world before it.
             if (levelId % 1000 == 1)
             {
-                previousLevelId = CampaignManager.GetLevelId(levelId / 1000 - 1, CampaignManager.Instance.GetLevelsInWorld(levelId / 1000 - 1).Count);
+                var previousWorld = levelId / 1000 - 1;
+                previousLevelId = CampaignManager.GetLevelId(previousWorld, CampaignManager.Instance.GetLevelsInWorld(previousWorld).Count);
             }
 
             int index;
